@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Popup_Slime : MonoBehaviour {
+
+
+
+}
