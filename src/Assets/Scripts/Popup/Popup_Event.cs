@@ -253,7 +253,7 @@ public class Popup_Event : MonoBehaviour {
 
 	public void CurePlayer()
 	{
-		StartCoroutine ("CurePlayers");
+		StartCoroutine ("Cure");
 	}
 
 	public IEnumerator Cure()

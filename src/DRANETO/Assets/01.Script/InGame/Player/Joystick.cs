@@ -104,7 +104,7 @@ public class Joystick : MonoBehaviour {
 	void Update () {
 	
 	if (PlayManager.me.GS == GameState.Play || PlayManager.me.GS==GameState.Start)
-	if(target_PS==PlayerState.Stand){
+	if(target_PS==PlayerState.Normal){
 	if (Controlling == true)
 		Touch_Input ();
 	else
