@@ -121,7 +121,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static bool Has(Component c, string name) { return Find(c.GetType(), name, 0) != null || Find(c.GetType(), name, 1) != null; }
+		// The method a message of that name and argument count reaches on the component, if any.
+		public static MethodInfo Method(Component c, string name, int argc) { return Find(c.GetType(), name, argc); }
 
 		// Calls a message on one component; a coroutine method is started. An exception is logged, as Unity does.
 		public static object Call(Component c, string name, params object[] args)

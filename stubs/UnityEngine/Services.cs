@@ -38,7 +38,7 @@ namespace UnityEngine
 		static string path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "PlayerPrefs.txt";
 		static bool dirty;
 
-		public static string FilePath { get { return path; } set { path = value; values = null; } }
+		public static string FilePath { get { return path; } set { Flush(); path = value; values = null; } }
 
 		static Dictionary<string, object> Values
 		{
