@@ -46,7 +46,8 @@ public static class Program
 		foreach (GameObject g in Engine.Objects)
 		{
 			UILabel l = g.GetComponent<UILabel>();
-			if (l != null && g.activeInHierarchy && !string.IsNullOrEmpty(l.text)) Console.WriteLine(g.name + ": " + l.text);
+			if (l != null && g.activeInHierarchy && !string.IsNullOrEmpty(l.text))
+				Console.WriteLine((g.transform.parent != null ? g.transform.parent.gameObject.name + "/" : "") + g.name + ": " + l.text);
 		}
 	}
 

@@ -205,8 +205,8 @@ public static class Scenes
 		m.Tutorial_panel = new GameObject[0];
 		Fill(m);
 		// Pickups lying in the lobby.
-		for (int i = 0; i < 3; i++) Now_Data.me.Coin[i].SetActive(true);
-		Now_Data.me.Crystal[0].SetActive(true);
+		for (int i = 0; i < 3; i++) data.Coin[i].SetActive(true);
+		data.Crystal[0].SetActive(true);
 	}
 
 	// An upgrade popup: its price sits in a box that the max level hides.
