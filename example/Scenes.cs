@@ -184,9 +184,11 @@ public static class Scenes
 		m.item_Popup = Many(10, i =>
 		{
 			Item_Popup p = Add<Item_Popup>("Item_Popup_" + i, ui, false);
-			p.item_Button = Fill(Add<Item_Button>("Item_Buy_" + i, p.transform), "Price", "Count");
+			p.Buy_Fin = Obj("Buy_Fin", p.transform, false);
+			p.item_Button = Add<Item_Button>("Item_Buy_" + i, p.transform);
 			p.item_Button.Item_Number = i;
-			p.Buy_Fin = p.item_Button.Buy_Fin;
+			p.item_Button.Buy_Fin = p.Buy_Fin;
+			Fill(p.item_Button, "Price", "Count");
 			return p;
 		});
 		m.item_Button = Many(10, i => { Item_Button b = Add<Item_Button>("Item_Button_" + i, ui); b.Item_Number = i; b.Popup_OR_Buy = true; return Fill(b); });

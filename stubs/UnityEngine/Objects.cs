@@ -29,7 +29,8 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public int layer;
-		internal bool activeSelf = true;
+		bool self = true;
+		public bool activeSelf { get { return self; } }
 		internal int scene;
 		internal readonly List<Component> components = new List<Component>();
 		public readonly Transform transform;
@@ -54,7 +55,7 @@ namespace UnityEngine
 		{
 			if (value == activeSelf || destroyed) return;
 			bool was = activeInHierarchy;
-			activeSelf = value;
+			self = value;
 			if (was != activeInHierarchy) Engine.ActivationChanged(this, !was);
 		}
 
