@@ -49,4 +49,5 @@ public abstract class GameTest : IDisposable
 	protected static GameObject Obj(string name) { return Build.Find(name); }
 	protected static string Text(string name) { return Obj(name).GetComponent<UILabel>().text; }
 	protected static bool Shown(string name) { return Obj(name).activeInHierarchy; }
+	protected static float Dist(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 }
