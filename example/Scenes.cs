@@ -257,7 +257,7 @@ public static class Scenes
 		m.Event_Panel = new GameObject[23];
 		m.Event_After_Panel = new GameObject[23];
 		Events(m, ui);
-		Fill(m, "Crazy_Player_A", "Crazy_Player_B");
+		Fill(m, "Crazy_Player_A", "Crazy_Player_B", "Event_Panel", "Event_After_Panel");
 
 		Joystick stick = Add<Joystick>("Joystick", m.joystick.transform);
 		stick.stick = Obj("stick", stick.transform).At(0, 0, -20);
@@ -304,7 +304,7 @@ public static class Scenes
 			int floor = GameData.EventStage[i, 0], flag = GameData.EventStage[i, 1];
 			bool special = floor == 111 || floor == 666 || floor == 999;
 			string method = i == 1 ? "Auto_Setting" : i == 3 ? "MoveToTarget" : i == 5 ? "CameraShake" : "LookAtEachOther";
-			GameObject panel = i == 3 ? Obj("Event_Target_3", ui, false).At(0, 1) : null;
+			GameObject panel = i == 3 ? Obj("Event_Target_3", ui, false).At(0, 1, 0.5f) : null;
 			if (special)
 			{
 				GameObject crazy = data.Crazy_Players[floor == 111 ? 0 : floor == 666 ? 1 : 2].gameObject;
