@@ -232,7 +232,6 @@ public static class Scenes
 		Player player; Player_Magician wizard;
 		World(out player, out wizard);
 		Obj("Ctrlzone", null, true, "Ctrlzone").At(0, 0.5f, 1).AddComponent<BoxCollider>().size = new Vector3(8, 5, 1);
-		Camera.main.gameObject.AddComponent<Camera_Move>().Target = player.transform;
 
 		Transform ui = Obj("UI").transform;
 		PlayManager m = Add<PlayManager>("PlayManager", ui);
