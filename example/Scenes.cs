@@ -26,9 +26,9 @@ public static class Scenes
 		l.Loading_Sprite.SetActive(true);
 	}
 
-	// The objects both the lobby and the floors hold: game data with its pools, sound, cameras and the two characters.
 	static Now_Data data;
 
+	// The objects both the lobby and the floors hold: game data with its pools, sound, cameras and the two characters.
 	static void World(out Player player, out Player_Magician wizard)
 	{
 		data = Add<Now_Data>("Now_Data");
