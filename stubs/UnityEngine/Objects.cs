@@ -88,7 +88,6 @@ namespace UnityEngine
 		public Rigidbody2D rigidbody2D { get { return go.GetComponent<Rigidbody2D>(); } }
 		public Collider2D collider2D { get { return go.GetComponent<Collider2D>(); } }
 		public bool active { get { return go.active; } set { go.active = value; } }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -116,8 +115,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Start(this, Engine.Repeat(this, methodName, time, repeatRate), "Invoke:" + methodName); }
 		public void CancelInvoke(string methodName) { Engine.Stop(this, "Invoke:" + methodName); }
 	}
-
-	public enum Space { World, Self }
 
 	public class Transform : Component
 	{
@@ -163,7 +160,7 @@ namespace UnityEngine
 			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
-		public void Translate(Vector3 v, Space space) { position = position + (space == Space.Self ? rotation * v : v); }
+		// In the object's own space, as Unity's default.
+		public void Translate(Vector3 v) { position = position + rotation * v; }
 	}
 }

@@ -84,8 +84,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, LeftShift }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape, UpArrow, DownArrow, LeftArrow, RightArrow, LeftShift }
+	public enum TouchPhase { Began, Moved }
 
 	public struct Touch
 	{
@@ -143,7 +143,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public const float Width = 720, Height = 1280;
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		float Scale { get { return Height / (2 * orthographicSize); } }
 
@@ -240,17 +239,14 @@ namespace UnityEngine
 
 	public class RuntimeAnimatorController : Object { }
 
-	// Remembers its bools, floats, triggers, controller and state; no clip data.
+	// Remembers its bools, triggers, controller and state; no clip data.
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public readonly Dictionary<string, bool> Bools = new Dictionary<string, bool>();
-		public readonly Dictionary<string, float> Floats = new Dictionary<string, float>();
 		public readonly List<string> Triggers = new List<string>();
 		public string State;
 		public void SetBool(string name, bool value) { Bools[name] = value; }
-		public bool GetBool(string name) { bool v; return Bools.TryGetValue(name, out v) && v; }
-		public void SetFloat(string name, float value) { Floats[name] = value; }
 		public void SetTrigger(string name) { Triggers.Add(name); }
 		public void CrossFade(string stateName, float transitionDuration) { State = stateName; }
 	}
