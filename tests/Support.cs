@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
 		Engine.Output = Log.Add;
 		Scenes.Register();
 		PlayerData.InApp_count = 1;
+		PlayerData.GoldBonus1F = false;
 		PlayerData.FirstPlay = 0;
 		PlayerData.Load();
 	}
