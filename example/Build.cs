@@ -70,7 +70,7 @@ public static class Build
 		return c;
 	}
 
-	static readonly Type[] Widgets = { typeof(UISprite), typeof(UISlider), typeof(UIButtonMessage), typeof(TweenAlpha), typeof(Animator), typeof(AudioSource) };
+	static readonly Type[] Widgets = { typeof(UISprite), typeof(UISlider), typeof(TweenAlpha), typeof(Animator) };
 
 	static object Make(Type t, string name, Transform parent)
 	{

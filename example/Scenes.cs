@@ -97,7 +97,7 @@ public static class Scenes
 		string[] skillTags = { "Firewall_EF", "FireWall", "FrostNova_EF", "Force", "Blizzard_EF_0", "Blizzard", "Blizzard_EF_1", "Blizzard", "Blizzard_EF_2", "Blizzard" };
 		for (int i = 0; i < skillTags.Length; i += 2)
 		{
-			GameObject fx = wizard.transform.Find(skillTags[i]);
+			GameObject fx = Find(skillTags[i]);
 			fx.tag = skillTags[i + 1];
 			Body(fx, 0);
 		}
@@ -110,12 +110,6 @@ public static class Scenes
 	}
 
 	static void Aim(Enemy e, Player p, Player_Magician w) { e.Swordman = p.transform; e.Wizard = w.transform; }
-
-	static GameObject Find(this Transform t, string name)
-	{
-		foreach (Transform c in t.Children) if (c.gameObject.name == name) return c.gameObject;
-		return null;
-	}
 
 	static void Body(GameObject g, float gravity)
 	{

@@ -16,7 +16,7 @@ namespace UnityEngine
 		static readonly List<string> additive = new List<string>();
 		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
 		static string toLoad;
-		internal static int sceneId, frame;
+		internal static int frame;
 		internal static bool building;
 
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
@@ -59,7 +59,6 @@ namespace UnityEngine
 			if (!Scenes.TryGetValue(name, out builder)) { LogError("Scene '" + name + "' couldn't be loaded: it is not registered."); return; }
 			Log("[scene] " + name);
 			SceneName = name;
-			sceneId++;
 			int first = objects.Count;
 			building = true;
 			try { builder(); }
@@ -184,7 +183,7 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogException(e); more = false; }
 			if (!more || co.done) { co.done = true; return; }
 			object y = co.routine.Current;
-			co.frame = frame; co.eof = y is WaitForEndOfFrame; co.waitFor = y as Coroutine;
+			co.frame = frame; co.eof = y is WaitForEndOfFrame;
 			co.until = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : -1;
 		}
 
@@ -253,7 +252,7 @@ namespace UnityEngine
 			foreach (Behaviour b in Live()) if (b is Rigidbody2D) ((Rigidbody2D)b).Step(Time.deltaTime);
 			foreach (Behaviour b in Live()) if (b.started) Call(b, "Update");
 			foreach (Coroutine co in coroutines.ToArray())
-				if (!co.done && !co.eof && co.frame < frame && (co.waitFor != null ? co.waitFor.done : Time.time >= co.until)) Advance(co);
+				if (!co.done && !co.eof && co.frame < frame && Time.time >= co.until) Advance(co);
 			foreach (Coroutine co in coroutines.ToArray()) if (!co.done && co.eof && co.frame <= frame) Advance(co);
 			foreach (Object o in toDestroy.ToArray()) DestroyNow(o);
 			toDestroy.Clear();
@@ -282,7 +281,6 @@ namespace UnityEngine
 		internal bool done, eof;
 		internal int frame;
 		internal double until;
-		internal Coroutine waitFor;
 	}
 	public sealed class WaitForSeconds : YieldInstruction
 	{

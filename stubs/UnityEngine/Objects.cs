@@ -31,14 +31,12 @@ namespace UnityEngine
 		public int layer;
 		bool self = true;
 		public bool activeSelf { get { return self; } }
-		internal int scene;
 		internal readonly List<Component> components = new List<Component>();
 		public readonly Transform transform;
 
 		public GameObject(string name)
 		{
 			this.name = name;
-			scene = Engine.sceneId;
 			transform = new Transform();
 			transform.go = this;
 			components.Add(transform);
@@ -136,7 +134,6 @@ namespace UnityEngine
 				position = p; rotation = r;
 			}
 		}
-		public IEnumerable<Transform> Children { get { return children.ToArray(); } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
