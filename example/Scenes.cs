@@ -151,7 +151,7 @@ public static class Scenes
 		e.animator = Add<Animator>(name + "_Animator", g.transform);
 		e.animator.gameObject.AddComponent<Enemy_Sprite>().enemy = e;
 		e.Shot_Point = Obj("Shot_Point", g.transform).At(0.3f, 0.3f).transform;
-		if (number >= 0) { e.swordman = true; e.Slime_Number = number; }
+		if (number >= 0) { e.swordman = true; e.follow = true; e.Slime_Number = number; }
 		return Fill(e, "Swordman", "Wizard");
 	}
 
@@ -308,7 +308,8 @@ public static class Scenes
 				m.Event_Panel[i] = Story("Popup_Event_" + i, ui, i, false, new[] { S, W, B }, new[] { N, J, N }, new[] { null, panel, null }, new[] { "", method, "" });
 			if (flag == 0) continue;
 			string after = special ? (floor == 666 ? "Cure_Fake" : "CurePlayer") : "Gold_Get_300";
-			m.Event_After_Panel[i] = Story("Popup_Event_After_" + i, ui, i, true, new[] { W, S, B }, new[] { N, J, N }, new GameObject[3], new[] { "", after, "" });
+			// On 666F the first cure fails and the second takes the crazy swordman away.
+			m.Event_After_Panel[i] = Story("Popup_Event_After_" + i, ui, i, true, new[] { W, S, B }, new[] { N, J, N }, new GameObject[3], new[] { "", after, floor == 666 ? "CurePlayer" : "" });
 		}
 	}
 

@@ -106,34 +106,40 @@ public class BossTests : GameTest
 		Assert.Equal("Boss_Name_" + boss, Text("Boss_Name"));
 	}
 
-	[Fact]
-	public void B2_the_crazy_swordman_fights_after_the_floor_event_and_returns()
+	[Theory]
+	[InlineData(111, 16)]
+	[InlineData(666, 20)]
+	public void B2_the_crazy_swordman_fights_after_the_floor_event_and_returns(int stage, int number)
 	{
-		Floor(111);
-		Assert.True(Shown("Popup_Event_16"));
+		string crazy = "Crazy_Player_" + stage, before = "Popup_Event_" + number, after = "Popup_Event_After_" + number;
+		Floor(stage);
+		Assert.True(Shown(before));
 		Run(1);
 		Send("button_next", "OnClick");
-		Assert.True(Shown("Crazy_Player_111"));
+		Assert.True(Shown(crazy));
 		Assert.False(Player.me.gameObject.activeSelf);
 		Assert.Equal(1, Joystick.me.PlayerNumber);
-		Through("Popup_Event_16");
-		Assert.True(Shown("Crazy_Player_111"));
+		Through(before);
+		Assert.True(Shown(crazy));
 		Run(1.1f);
 		Assert.True(Shown("Boss_Panel"));
 		Assert.Equal("SPECIAL BOSS", Text("Boss_title"));
 		Send("PlayManager", "Boss_Tip_Clear");
 		Run(2.6f);
 		Assert.Equal(GameState.Play, PlayManager.me.GS);
-		Obj("Crazy_Player_111").GetComponent<Enemy>().StartCoroutine("Hurt", 100000f);
+		float apart = Dist(Obj(crazy).transform.position, Player_Magician.me.transform.position);
+		Run(0.5f);
+		Assert.True(Dist(Obj(crazy).transform.position, Player_Magician.me.transform.position) < apart);	// he goes for the wizard
+		Obj(crazy).GetComponent<Enemy>().StartCoroutine("Hurt", 100000f);
 		Run(3.5f);
-		Assert.True(Shown("Popup_Event_After_16"));
-		Through("Popup_Event_After_16");
+		Assert.True(Shown(after));
+		Through(after);
 		Assert.True(Player.me.gameObject.activeSelf);
-		Assert.False(Shown("Crazy_Player_111"));
+		Assert.False(Shown(crazy));
 		Assert.Equal(0, Joystick.me.PlayerNumber);
-		Assert.Equal(0, PlayerData.Event_Fin[16]);
+		Assert.Equal(0, PlayerData.Event_Fin[number]);
 		Run(3.5f);
-		Assert.Equal("112F", Text("stage_Label"));
+		Assert.Equal((stage + 1) + "F", Text("stage_Label"));
 	}
 
 	[Fact]

@@ -219,6 +219,9 @@ public class FightTests : GameTest
 		Assert.True(a.Ice && a.Ice_Effect.activeSelf);
 		Run(1.6f);
 		Assert.False(a.Ice);
+		float frozenAt = Dist(a.transform.position, Player_Magician.me.transform.position);
+		Run(0.5f);
+		Assert.True(Dist(a.transform.position, Player_Magician.me.transform.position) < frozenAt);	// thawed, it follows again
 		a.StartCoroutine("Confusion", 1f);
 		Assert.False(a.targetToWizard);
 		Run(2.1f);

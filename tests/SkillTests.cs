@@ -109,8 +109,11 @@ public class SkillTests : GameTest
 		Enemy e = Ready(2);
 		Send("Skill_Button_Play_0", "OnClick");
 		Assert.True(Player_Magician.me.Meteoswarm_EF.activeSelf);
-		Run(2.1f);
+		Run(2.3f);
 		Assert.Equal(100000 - Now_Data.me.Skill_Value_A[2], e.hp, 2);
+		float landed = Dist(e.transform.position, Player_Magician.me.transform.position);
+		Run(0.5f);
+		Assert.True(Dist(e.transform.position, Player_Magician.me.transform.position) < landed);	// thrown up, it walks again
 	}
 
 	[Fact]
