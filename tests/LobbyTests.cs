@@ -18,10 +18,10 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void L1_lobby_opens_with_the_save_and_its_music()
 	{
-		PlayerData.Now_Gold = 4321; PlayerData.Best_Stage = 215; PlayerData.character_Data[0].HP_Lv = 3;
+		PlayerData.Now_Gold = 4321; PlayerData.Now_Crystal = 90; PlayerData.Best_Stage = 215; PlayerData.character_Data[0].HP_Lv = 3;
 		Open();
 		Assert.Equal("4,321", Text("label_Now_Gold"));
-		Assert.Equal("7,777,777", Text("label_Noe_Crystal"));
+		Assert.Equal("90", Text("label_Noe_Crystal"));
 		Assert.Equal("215F", Text("Floor_Label"));
 		Assert.Equal("201F", Text("Floor_Label_100"));
 		Assert.Equal("LV.3", Text("label_Hp_LV_0"));
@@ -117,6 +117,7 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void L3_skill_unlock_and_upgrade()
 	{
+		PlayerData.Now_Crystal = 30;
 		Open();
 		Send("Lobby_Manager", "Skill_Popup_Open", "1");
 		Run(0.6f);
@@ -125,7 +126,7 @@ public class LobbyTests : GameTest
 		Assert.True(Lobby.Skill_Popup[1].Lock_Condition.activeSelf);
 		Send("Popup_Skill_1", "SkillUnlock");
 		Assert.Equal(1, PlayerData.Skill_LV[1, 1]);
-		Assert.Equal(7777777 - 10, PlayerData.Now_Crystal);
+		Assert.Equal(20, PlayerData.Now_Crystal);
 		Assert.True(Shown("popup_NewSkill"));
 		Assert.Equal("Skill_001", Lobby.popup_NewSkill.skill_Image.spriteName);
 		Assert.Equal("LV.1", Lobby.skill_button[1].Skill_Lv.text);
@@ -140,8 +141,8 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void Skill_rules_crystals_gold_next_skill_and_max()
 	{
+		PlayerData.Now_Crystal = 5;	// saved: the lobby loads them
 		Open();
-		PlayerData.Now_Crystal = 5;
 		Send("Lobby_Manager", "Skill_Popup_Open", "2");
 		Run(0.6f);
 		Send("Popup_Skill_2", "SkillUnlock");
@@ -197,6 +198,7 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void L5_items_are_bought_with_gold_or_crystals()
 	{
+		PlayerData.Now_Crystal = 25;
 		Open();
 		Send("Item_Button_2", "OnClick");
 		Assert.True(Shown("Item_Popup_2"));
@@ -211,7 +213,7 @@ public class LobbyTests : GameTest
 		Send("Item_Button_9", "OnClick");
 		Run(0.6f);
 		Send("Item_Buy_9", "OnClick");
-		Assert.Equal(7777777 - 20, PlayerData.Now_Crystal);
+		Assert.Equal(5, PlayerData.Now_Crystal);
 
 		PlayerData.Now_Gold = 50;
 		Send("Item_Button_4", "OnClick");
@@ -224,6 +226,7 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void L6_gold_is_bought_with_crystals()
 	{
+		PlayerData.Now_Crystal = 23;
 		Open();
 		Send("Lobby_Manager", "Open_Gold_Recharge");
 		Assert.Equal("20,000Gold", Obj("InApp_Gold_1").GetComponent<InApp_Button>().label_A.text);
@@ -232,9 +235,7 @@ public class LobbyTests : GameTest
 		Assert.Equal("20", Text("label_Crystal_Option"));
 		Send("Lobby_Manager", "Real_Buy");
 		Assert.Equal(22500, PlayerData.Now_Gold);
-		Assert.Equal(7777757, PlayerData.Now_Crystal);
-
-		PlayerData.Now_Crystal = 3;
+		Assert.Equal(3, PlayerData.Now_Crystal);
 		Send("Lobby_Manager", "Open_Gold_Recharge");
 		Send("InApp_Gold_2", "OnClick");
 		Assert.True(Shown("popup_NO_Crystal"));
@@ -250,7 +251,7 @@ public class LobbyTests : GameTest
 		Assert.Equal("US $9.99", offer.label_B.text);
 		Send("InApp_Cash_2", "OnClick");
 		Assert.True(Shown("panel_InternetBad"));
-		Assert.Equal(7777777, PlayerData.Now_Crystal);
+		Assert.Equal(0, PlayerData.Now_Crystal);
 		Assert.Equal(1, PlayerData.InApp_count);
 		Send("Lobby_Manager", "InAppFail_Close");
 		Assert.False(Shown("panel_InternetBad"));
@@ -325,6 +326,17 @@ public class LobbyTests : GameTest
 		Run(0.6f);
 		Assert.False(Shown("Popup_Skill_0"));
 		Assert.False(Shown("Popup_Exit"));
+
+		Send("Lobby_Manager", "Info_Open");
+		Send("Lobby_Manager", "Slime_Library_Open");
+		Input.PressKey(KeyCode.Escape);
+		Run(0.1f);
+		Assert.False(Shown("popup_NotYet"));
+		Assert.True(Shown("panel_Info"));
+		Input.PressKey(KeyCode.Escape);
+		Run(0.1f);
+		Assert.False(Shown("panel_Info"));
+		Assert.False(Shown("Popup_Exit"));
 	}
 
 	[Fact]
@@ -341,15 +353,15 @@ public class LobbyTests : GameTest
 		Assert.False(Shown("panel_Firt_tip_A"));
 		Assert.True(Shown("panel_PaidUser"));
 		Send("Lobby_Manager", "PaidUser_Get");
-		Assert.Equal(7777787, PlayerData.Now_Crystal);
+		Assert.Equal(10, PlayerData.Now_Crystal);
 
 		Send("Lobby_Manager", "GoToReview");
 		Run(1.1f);
 		Assert.Contains("[url] " + PlayerData.Android_Link, Log);
-		Assert.Equal(7777792, PlayerData.Now_Crystal);
+		Assert.Equal(15, PlayerData.Now_Crystal);
 		Send("Lobby_Manager", "GoToReview_Second");
 		Run(1.1f);
-		Assert.Equal(7777802, PlayerData.Now_Crystal);
+		Assert.Equal(25, PlayerData.Now_Crystal);
 		Send("Lobby_Manager", "GoToTwitter");
 		Run(1.1f);
 		Assert.Equal(12500, PlayerData.Now_Gold);
@@ -405,7 +417,7 @@ public class LobbyTests : GameTest
 		Send("Coin_1", "OnTriggerEnter2D", "Player_Magician");
 		Send("Crystal_0", "OnTriggerEnter2D", "Player");
 		Assert.Equal("2", Text("label_Get_Gold"));
-		Assert.Equal(7777778, PlayerData.Now_Crystal);
+		Assert.Equal(1, PlayerData.Now_Crystal);
 		Assert.False(Shown("Coin_0"));
 		Send("Lobby_Manager", "Get_Bonus_Money");
 		Assert.Equal(2502, PlayerData.Now_Gold);

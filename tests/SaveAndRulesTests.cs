@@ -9,13 +9,14 @@ public class SaveAndRulesTests : GameTest
 	{
 		PlayerData.FirstPlay = 1;
 		PlayerData.Now_Gold = 1234;
+		PlayerData.Now_Crystal = 90;
 		PlayerData.character_Data[0].Power_Lv = 7;
 		PlayerData.Skill_LV[1, 4] = 3;
 		PlayerData.Selected_Skill[2] = 4;
 		PlayerData.Item_Buy_count[5] = 2;
 		PlayerData.Endding = 1;
 		PlayerData.Save();
-		PlayerData.Now_Gold = 0; PlayerData.character_Data[0].Power_Lv = 1; PlayerData.Skill_LV[1, 4] = 0; PlayerData.Endding = 0;
+		PlayerData.Now_Gold = PlayerData.Now_Crystal = 0; PlayerData.character_Data[0].Power_Lv = 1; PlayerData.Skill_LV[1, 4] = 0; PlayerData.Endding = 0;
 		PlayerPrefs.FilePath = PlayerPrefs.FilePath;	// read back from the file, as a new run would
 
 		PlayerData.Load();
@@ -26,7 +27,7 @@ public class SaveAndRulesTests : GameTest
 		Assert.Equal(4, PlayerData.Selected_Skill[2]);
 		Assert.Equal(2, PlayerData.Item_Buy_count[5]);
 		Assert.Equal(1, PlayerData.Endding);
-		Assert.Equal(7777777, PlayerData.Now_Crystal);	// Load's own figure, as the first commit has it
+		Assert.Equal(90, PlayerData.Now_Crystal);
 	}
 
 	[Fact]
@@ -53,6 +54,7 @@ public class SaveAndRulesTests : GameTest
 		PlayerData.Now_Gold = 99; PlayerData.Best_Stage = 50; PlayerData.Item_Having[2] = 1;
 		PlayerData.Load();
 		Assert.Equal(2500, PlayerData.Now_Gold);
+		Assert.Equal(0, PlayerData.Now_Crystal);
 		Assert.Equal("Paid", PlayerData.G_Name);
 		Assert.Equal(1, PlayerData.Best_Stage);
 		Assert.Equal(0, PlayerData.Item_Having[2]);

@@ -1571,13 +1571,14 @@ public class Lobby_Manager : MonoBehaviour
     {
         SoundManager.me.Warning();
         popup_NotYet.SetActive(true);
+        UI_Number = 2;
     }
 
     public void Slime_Library_Close()
     {
         SoundManager.me.Click();
         popup_NotYet.SetActive(false);
-        UI_Number = 2;
+        UI_Number = 1;
     }
 
     public void NotYet_Close()

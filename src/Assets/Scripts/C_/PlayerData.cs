@@ -192,7 +192,7 @@ public static class PlayerData
 	    }
 	
 	    Now_Gold	= PlayerPrefs.GetInt("Now_Gold");
-        Now_Crystal = 7777777;
+        Now_Crystal = PlayerPrefs.GetInt("Now_Crystal");
         G_Name =	PlayerPrefs.GetString("G_Name");
 	
 	    BGM = PlayerPrefs.GetInt("BGM");
