@@ -55,6 +55,7 @@ public static class Program
 	{
 		GameObject g = Build.Find(name);
 		if (g == null) Console.WriteLine("no object " + name);
-		else Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? " active" : " inactive"));
+		else Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? " active" : " inactive")
+			+ (g.GetComponent<Renderer>() != null ? " renderQueue " + g.GetComponent<Renderer>().sharedMaterial.renderQueue : ""));
 	}
 }

@@ -14,6 +14,7 @@ public static class Scenes
 		Engine.Scenes["MainPlay"] = () => Play(false);
 		Engine.Scenes["Play_Loading"] = Loading;
 		Engine.Scenes["Lobby"] = Lobby;
+		Engine.Scenes["Simple_Ctrl"] = Rig;
 	}
 
 	static void Loading()
@@ -54,7 +55,13 @@ public static class Scenes
 		data.effect_Hitted = Effects("effect_Hitted", pools);
 		data.effect_Die = Effects("effect_Die", pools);
 		data.effect_Attack = Effects("effect_Attack", pools);
-		data.effect_Upgrade = Effects("effect_Upgrade", pools);
+		data.effect_Upgrade = Pool("effect_Upgrade", 10, pools, g =>
+		{
+			g.AddComponent<Deativation>();
+			g.AddComponent<Renderer>().sharedMaterial = new Material();
+			SetRenderQueue q = g.AddComponent<SetRenderQueue>();
+			q.queue = 3100; q.queues = new int[0];	// shown over NGUI's panels
+		});
 		data.effect_Change = Effects("effect_Change", pools);
 		data.effect_Ice = Effects("effect_Ice", pools);
 		data.effect_Ice_End = Effects("effect_Ice_End", pools);
@@ -225,6 +232,12 @@ public static class Scenes
 	{
 		Player player; Player_Magician wizard;
 		World(out player, out wizard);
+		if (!demo)
+		{
+			Camera_Move follow = Add<Camera_Move>("Camera_Move");
+			follow.transform.position = new Vector3(0, 0, -10);
+			follow.Target = player.transform;
+		}
 		Obj("Ctrlzone", null, true, "Ctrlzone").At(0, 0.5f, 1).AddComponent<BoxCollider>().size = new Vector3(8, 5, 1);
 
 		Transform ui = Obj("UI").transform;
@@ -273,6 +286,22 @@ public static class Scenes
 		UIButtonMessage b = Add<UIButtonMessage>(name, parent, false);
 		b.functionName = function;
 		return b;
+	}
+
+	// A hero moved by the arrows over a ground that falls under him, and a camera that follows his x; the game does not load it.
+	static void Rig()
+	{
+		Simple_Ctrl hero = Add<Simple_Ctrl>("Hero", null, true, "Player");
+		Body(hero.gameObject, 1);
+		hero.Move_Speed = 3; hero.Jump_Power = 300;
+		GameObject ground = Obj("Ground").At(0, -1);
+		ground.layer = 8;
+		ground.AddComponent<Collider2D>();
+		ground.AddComponent<UISprite>();
+		ground.AddComponent<Ground_Dummy>();
+		Camera_Follow cam = Add<Camera>("MainCamera", null, true, "MainCamera").gameObject.AddComponent<Camera_Follow>();
+		cam.transform.position = new Vector3(0, 0, -10);
+		cam.FollowObj = hero.gameObject; cam.X = true; cam.Stabilize = true;
 	}
 
 	// A floor: 16 spawn points on a 4 x 4 grid, 10 backgrounds, the last floor's stone.

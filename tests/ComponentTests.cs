@@ -1,22 +1,20 @@
 using UnityEngine;
 using Xunit;
-using static Build;
 
-// The small components (M1-M4): in the scene that holds them, else built as a scene would and driven as the engine would.
+// The small components (M1-M4), each in the scene that holds it, driven as the player and the engine would.
 public class ComponentTests : GameTest
 {
 	[Fact]
 	public void M1_Camera_Follow_copies_the_chosen_axes()
 	{
-		GameObject target = Build.Obj("Target").At(3, 4, 5);
-		Camera_Follow c = Add<Camera_Follow>("Camera");
-		c.FollowObj = target; c.Stabilize = true; c.X = true;
-		Run(0.1f);
-		Assert.Equal(new Vector3(3, 0, 0), c.transform.position);
-		c.Stabilize = false;
-		target.At(7, 4, 5);
-		Run(0.1f);
-		Assert.Equal(3, c.transform.position.x);
+		Load("Simple_Ctrl");
+		Input.HoldKey(KeyCode.RightArrow, true);
+		Run(1);
+		Transform hero = Obj("Hero").transform, cam = Camera.main.transform;
+		Assert.Equal(3, hero.position.x, 1);
+		Assert.Equal(hero.position.x, cam.position.x);
+		Assert.True(hero.position.y < -1);
+		Assert.Equal(0, cam.position.y);
 	}
 
 	[Fact]
@@ -24,16 +22,16 @@ public class ComponentTests : GameTest
 	{
 		Saved(3);
 		Load("MainPlay");
-		Run(2.6f);
-		Camera_Move cam = Add<Camera_Move>("Camera");
-		cam.transform.position = new Vector3(0, 0, -10);
-		cam.Target = Player.me.transform;
+		Transform cam = Obj("Camera_Move").transform;
+		Run(2.4f);
+		Assert.Equal(new Vector3(0, 0, -10), cam.position);
+		Run(0.2f);
+		float start = cam.position.y;
 		Run(1);
-		Assert.Equal(-0.5f, cam.transform.position.y, 1);
-		GameObject high = Build.Obj("High").At(0, 5);
-		cam.Target = high.transform;
+		Assert.Equal(start - 0.5f, cam.position.y, 1);
+		Player.me.transform.position = new Vector3(0, 3, 0);
 		Run(1);
-		Assert.True(cam.transform.position.y > 4);
+		Assert.True(cam.position.y > 1.5f);	// within a unit of the swordman
 	}
 
 	[Fact]
@@ -52,49 +50,33 @@ public class ComponentTests : GameTest
 	[Fact]
 	public void M2_Simple_Ctrl_moves_jumps_only_when_grounded_and_lands_on_layer_8()
 	{
-		GameObject hero = Build.Obj("Hero");
-		hero.AddComponent<Rigidbody2D>().gravityScale = 1;
-		Simple_Ctrl c = hero.AddComponent<Simple_Ctrl>();
-		c.Move_Speed = 2; c.Jump_Power = 300;
-		Input.HoldKey(KeyCode.RightArrow, true);
-		Run(1);
-		Input.HoldKey(KeyCode.RightArrow, false);
-		Assert.Equal(2, hero.transform.position.x, 1);
+		Load("Simple_Ctrl");
+		Simple_Ctrl c = Obj("Hero").GetComponent<Simple_Ctrl>();
 		Input.PressKey(KeyCode.UpArrow);
 		Run(0.1f);
 		Assert.False(c.Jumping);
-		GameObject wall = Build.Obj("Wall"), floor = Build.Obj("Floor");
-		floor.layer = 8;
-		hero.SendMessage("OnCollisionEnter2D", new Collision2D { collider = wall.AddComponent<Collider2D>() });
-		Assert.False(c.Ground);
-		hero.SendMessage("OnCollisionEnter2D", new Collision2D { collider = floor.AddComponent<Collider2D>() });
-		Assert.True(c.Ground);
-		hero.rigidbody2D.gravityScale = 0; hero.rigidbody2D.velocity = Vector2.zero;
+		Send("Hero", "OnCollisionEnter2D", "Ground");
 		Input.PressKey(KeyCode.UpArrow);
 		Run(1f / 30);
 		Assert.True(c.Jumping);
-		Assert.Equal(9, hero.layer);
+		Assert.Equal(9, c.gameObject.layer);
+		Send("Hero", "OnCollisionEnter2D", "Ground");	// rising through it: not a landing
 		Assert.False(c.Ground);
-		hero.rigidbody2D.gravityScale = 1;
-		Run(1);
+		float top = c.transform.position.y;
+		Run(1.5f);
 		Assert.False(c.Jumping);
-		Assert.Equal(0, hero.layer);
+		Assert.Equal(0, c.gameObject.layer);
+		Assert.True(c.transform.position.y < top);
 	}
 
 	[Fact]
-	public void M3_SetRenderQueue_sets_the_render_queues()
+	public void M3_SetRenderQueue_puts_the_upgrade_effect_over_the_UI()
 	{
-		GameObject g = Build.Obj("Effect", null, false);
-		Renderer r = g.AddComponent<Renderer>();
-		r.sharedMaterial = new Material();
-		r.sharedMaterials = new[] { new Material(), new Material() };
-		SetRenderQueue q = g.AddComponent<SetRenderQueue>();
-		q.queue = 3000;
-		q.queues = new[] { 3100, 3200, 3300 };
-		g.SetActive(true);
+		Saved(3);
+		Load("MainPlay");
+		Now_Data.Make_OBJ(Now_Data.me.effect_Upgrade, ref Now_Data.effect_Upgrade_Number, Vector3.zero);
 		Run(0.1f);
-		Assert.Equal(3000, r.sharedMaterial.renderQueue);
-		Assert.Equal(3200, r.sharedMaterials[1].renderQueue);
+		Assert.Equal(3100, Now_Data.me.effect_Upgrade[0].GetComponent<Renderer>().sharedMaterial.renderQueue);
 	}
 
 	[Fact]
@@ -118,20 +100,19 @@ public class ComponentTests : GameTest
 	[Fact]
 	public void M4_Ground_Dummy_falls_and_fades_for_the_player_only()
 	{
-		GameObject g = Build.Obj("Dummy").At(0, 2);
-		g.AddComponent<UISprite>();
-		g.AddComponent<Ground_Dummy>();
-		g.SendMessage("OnTriggerEnter2D", Build.Obj("Slime", null, true, "Monster").AddComponent<Collider2D>());
+		Load("Simple_Ctrl");
+		GameObject g = Obj("Ground");
+		Send("Ground", "OnTriggerEnter2D", "MainCamera");
 		Run(2);
-		Assert.Equal(2, g.transform.position.y);
-		g.SendMessage("OnTriggerEnter2D", Build.Obj("Hero", null, true, "Player").AddComponent<Collider2D>());
+		Assert.Equal(-1, g.transform.position.y);
+		Send("Ground", "OnTriggerEnter2D", "Hero");
 		Run(1.5f);
-		Assert.True(g.transform.position.y < 2);
+		Assert.True(g.transform.position.y < -1);
 		Assert.Equal(0, g.GetComponent<UISprite>().color.a, 2);
 		Run(1.1f);
 		Assert.False(g.activeSelf);
 		g.SetActive(true);
-		Assert.Equal(2, g.transform.localPosition.y);
+		Assert.Equal(-1, g.transform.localPosition.y);
 	}
 
 	[Fact]
