@@ -74,9 +74,10 @@ public class ComponentTests : GameTest
 	{
 		Saved(3);
 		Load("MainPlay");
+		GameObject fx = Now_Data.me.effect_Upgrade[Now_Data.effect_Upgrade_Number];
 		Now_Data.Make_OBJ(Now_Data.me.effect_Upgrade, ref Now_Data.effect_Upgrade_Number, Vector3.zero);
 		Run(0.1f);
-		Assert.Equal(3100, Now_Data.me.effect_Upgrade[0].GetComponent<Renderer>().sharedMaterial.renderQueue);
+		Assert.Equal(3100, fx.GetComponent<Renderer>().sharedMaterial.renderQueue);
 	}
 
 	[Fact]
