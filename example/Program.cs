@@ -54,8 +54,9 @@ public static class Program
 	static void Where(string name)
 	{
 		GameObject g = Build.Find(name);
-		if (g == null) Console.WriteLine("no object " + name);
-		else Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? " active" : " inactive")
-			+ (g.GetComponent<Renderer>() != null ? " renderQueue " + g.GetComponent<Renderer>().sharedMaterial.renderQueue : ""));
+		if (g == null) { Console.WriteLine("no object " + name); return; }
+		Renderer r = g.GetComponent<Renderer>();
+		Console.WriteLine(name + " at " + g.transform.position + (g.activeInHierarchy ? " active" : " inactive")
+			+ (r != null ? " renderQueue " + r.sharedMaterial.renderQueue : ""));
 	}
 }
