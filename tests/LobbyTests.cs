@@ -418,6 +418,8 @@ public class LobbyTests : GameTest
 		Send("Crystal_0", "OnTriggerEnter2D", "Player");
 		Assert.Equal("2", Text("label_Get_Gold"));
 		Assert.Equal(1, PlayerData.Now_Crystal);
+		Send("Lobby_Manager", "CrystalGet", "3");
+		Assert.Equal(4, PlayerPrefs.GetInt("Now_Crystal"));
 		Assert.False(Shown("Coin_0"));
 		Send("Lobby_Manager", "Get_Bonus_Money");
 		Assert.Equal(2502, PlayerData.Now_Gold);

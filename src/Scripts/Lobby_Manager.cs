@@ -457,7 +457,7 @@ public class Lobby_Manager : MonoBehaviour
     public void CrystalGet(int Count)
     {
         Now_Data.me.Get_Crystal += Count;
-        PlayerData.Now_Crystal = PlayerData.Now_Crystal + 1;
+        PlayerData.Now_Crystal = PlayerData.Now_Crystal + Count;
         SoundManager.me.GetCrystal();
         GoldUpdate();
         PlayerData.Save();
