@@ -245,7 +245,7 @@ public class Enemy : MonoBehaviour {
                 {
                     if (patrol)
                     {
-                        directToTarget = transform.position - PlayManager.me.Stages[(int)Now_Data.me.stage_LV].Monster_Regen[waypoint_Number].transform.position;
+                        directToTarget = transform.position - PlayManager.me.Stages[Now_Data.me.stage_LV].Monster_Regen[waypoint_Number].transform.position;
 
                         Lookat();
 
@@ -346,7 +346,7 @@ public class Enemy : MonoBehaviour {
                 SoundManager.me.Skill(6);
                 yield return new WaitForSeconds(0.1f);
                 waypoint_Number = Random.Range(1, 16);
-                transform.position = PlayManager.me.Stages[(int)Now_Data.me.stage_LV].Monster_Regen[waypoint_Number - 1].transform.position;
+                transform.position = PlayManager.me.Stages[Now_Data.me.stage_LV].Monster_Regen[waypoint_Number - 1].transform.position;
                 Player.me.Finding();
                 Now_Data.Make_OBJ(Now_Data.me.effect_Blink, ref Now_Data.effect_Blink_Number, animator.transform.position);
             }
@@ -529,7 +529,7 @@ public class Enemy : MonoBehaviour {
                         }
                         else
                         {
-                            PlayManager.me.Stages[(int)Now_Data.me.stage_LV].StartCoroutine("Making_Slime_B");
+                            PlayManager.me.Stages[Now_Data.me.stage_LV].StartCoroutine("Making_Slime_B");
                             iTween.ShakePosition(Player.me.MainCamera.gameObject, iTween.Hash("x", 0.1f, "y", 0.1f, "time", 0.05f));
 
                             Now_Data.me.Misile_B[Now_Data.Misile_B_Number].transform.position = Shot_Point.position;
@@ -578,7 +578,7 @@ public class Enemy : MonoBehaviour {
                         int ExtraBomb = Random.Range(0, 5);
 
                         if (ExtraBomb == 0)
-                            PlayManager.me.Stages[(int)Now_Data.me.stage_LV].StartCoroutine("Making_Slime_B");
+                            PlayManager.me.Stages[Now_Data.me.stage_LV].StartCoroutine("Making_Slime_B");
                     }
 
 
@@ -757,7 +757,7 @@ public class Enemy : MonoBehaviour {
             PlayerData.All_Kill += 1;
             Now_Data.me.total_Kill += 1;
             PlayManager.me.kill_Slime_ThisStage += 1;
-            PlayManager.me.Stages[(int)Now_Data.me.stage_LV].slime_count -= 1;
+            PlayManager.me.Stages[Now_Data.me.stage_LV].slime_count -= 1;
             gameObject.layer = 13;
             hp_Slider.gameObject.SetActive(false);
             hp_Label.gameObject.SetActive(false);
@@ -768,7 +768,7 @@ public class Enemy : MonoBehaviour {
             {
                 if (Slime_Number == 12)
                 {
-                    PlayManager.me.Stages[(int)Now_Data.me.stage_LV].slime_count += 2;
+                    PlayManager.me.Stages[Now_Data.me.stage_LV].slime_count += 2;
                     Now_Data.me.Slimes[Now_Data.me.Slimes_Number].Slime_Number = 1;
                     Now_Data.Make_OBJ(Now_Data.me.effect_Hitted, ref Now_Data.effect_Hitted_Number, transform.position);
                     Now_Data.Make_OBJ(Now_Data.me.Slimes, ref Now_Data.me.Slimes_Number, transform.position);
@@ -778,7 +778,7 @@ public class Enemy : MonoBehaviour {
                 }
                 else if (Slime_Number == 13)
                 {
-                    PlayManager.me.Stages[(int)Now_Data.me.stage_LV].slime_count += 2;
+                    PlayManager.me.Stages[Now_Data.me.stage_LV].slime_count += 2;
                     Now_Data.me.Slimes[Now_Data.me.Slimes_Number].Slime_Number = 5;
                     Now_Data.Make_OBJ(Now_Data.me.effect_Hitted, ref Now_Data.effect_Hitted_Number, transform.position);
                     Now_Data.Make_OBJ(Now_Data.me.Slimes, ref Now_Data.me.Slimes_Number, transform.position);
@@ -789,7 +789,7 @@ public class Enemy : MonoBehaviour {
 
                 else if (Slime_Number == 14)
                 {
-                    PlayManager.me.Stages[(int)Now_Data.me.stage_LV].slime_count += 2;
+                    PlayManager.me.Stages[Now_Data.me.stage_LV].slime_count += 2;
                     Now_Data.me.Slimes[Now_Data.me.Slimes_Number].Slime_Number = 2;
                     Now_Data.Make_OBJ(Now_Data.me.effect_Hitted, ref Now_Data.effect_Hitted_Number, transform.position);
                     Now_Data.Make_OBJ(Now_Data.me.Slimes, ref Now_Data.me.Slimes_Number, transform.position);
@@ -800,7 +800,7 @@ public class Enemy : MonoBehaviour {
 
                 else if (Slime_Number == 15)
                 {
-                    PlayManager.me.Stages[(int)Now_Data.me.stage_LV].slime_count += 2;
+                    PlayManager.me.Stages[Now_Data.me.stage_LV].slime_count += 2;
                     Now_Data.me.Slimes[Now_Data.me.Slimes_Number].Slime_Number = 3;
                     Now_Data.Make_OBJ(Now_Data.me.effect_Hitted, ref Now_Data.effect_Hitted_Number, transform.position);
                     Now_Data.Make_OBJ(Now_Data.me.Slimes, ref Now_Data.me.Slimes_Number, transform.position);

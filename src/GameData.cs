@@ -439,23 +439,23 @@ public static class GameData
         switch (Skill_Number)
         {
             case 0:// 마법구
-            case 1: return 4f + (float)Skill_LV * 0.15f; //마법샷
+            case 1: return 4f + Skill_LV * 0.15f; //마법샷
             case 2://마법운석
             case 3://파이어히일
-                return 10f + (float)Skill_LV * 0.1f;
+                return 10f + Skill_LV * 0.1f;
             case 4://언데드힐
-                return 3f + (float)Skill_LV * 0.1f;
+                return 3f + Skill_LV * 0.1f;
             case 5:
                 //프로즌아머
-                return 2f + (float)Skill_LV * 0.15f;
+                return 2f + Skill_LV * 0.15f;
             case 6://포이즌히어로(초당회복)
             case 7://데스오라(초당회복)
             case 8://영혼흡수(초당회복)
             case 9://파이어스톰(초당뎀)
             case 10://포이즌스톰(초당뎀)
-                return 5f + (float)Skill_LV * 0.5f;
+                return 5f + Skill_LV * 0.5f;
             case 11://서클오브플레이그
-                return (float)Skill_LV*0;
+                return Skill_LV*0;
             default: return 0;
         }
     }

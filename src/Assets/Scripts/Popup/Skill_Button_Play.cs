@@ -53,19 +53,19 @@ public class Skill_Button_Play : MonoBehaviour {
 
 			if(skill_Number == 0 || skill_Number == 1 || skill_Number == 2)
 			{
-				MP_Slider.foreground.GetComponent<UISprite>().color = new Color32((byte)255,(byte)120,(byte)80, (byte)255);
+				MP_Slider.foreground.GetComponent<UISprite>().color = new Color32(255,120,80, 255);
 			}
 			else if(skill_Number == 3 || skill_Number == 4 || skill_Number == 5)
 			{
-				MP_Slider.foreground.GetComponent<UISprite>().color = new Color32((byte)81,(byte)197,(byte)255, (byte)255);
+				MP_Slider.foreground.GetComponent<UISprite>().color = new Color32(81,197,255, 255);
 			}
 			else if(skill_Number == 6 || skill_Number == 7 || skill_Number == 8)
 			{
-				MP_Slider.foreground.GetComponent<UISprite>().color = new Color32((byte)145,(byte)208,(byte)0, (byte)255);
+				MP_Slider.foreground.GetComponent<UISprite>().color = new Color32(145,208,0, 255);
 			}
 			else if(skill_Number == 9 || skill_Number == 10 || skill_Number == 11)
 			{
-				MP_Slider.foreground.GetComponent<UISprite>().color = new Color32((byte)255,(byte)206,(byte)0, (byte)255);
+				MP_Slider.foreground.GetComponent<UISprite>().color = new Color32(255,206,0, 255);
 			}
 		}
 		else
