@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Bosses, special bosses and story events (B1-B3), then the rules they rest on.
+// Bosses, special bosses and story events, then the rules they rest on.
 public class BossTests : GameTest
 {
 	static void Floor(int stage)
@@ -20,7 +20,7 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
-	public void B1_a_boss_floor_spawns_the_boss_and_its_death_clears_the_floor()
+	public void A_boss_floor_spawns_the_boss_and_its_death_clears_the_floor()
 	{
 		Floor(20);
 		Assert.True(Shown("Warning_Panel"));
@@ -109,7 +109,7 @@ public class BossTests : GameTest
 	[Theory]
 	[InlineData(111, 16)]
 	[InlineData(666, 20)]
-	public void B2_the_crazy_swordman_fights_after_the_floor_event_and_returns(int stage, int number)
+	public void The_crazy_swordman_fights_after_the_floor_event_and_returns(int stage, int number)
 	{
 		string crazy = "Crazy_Player_" + stage, before = "Popup_Event_" + number, after = "Popup_Event_After_" + number;
 		Floor(stage);
@@ -143,7 +143,7 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
-	public void B3_a_story_event_talks_steps_and_ends_into_the_floor()
+	public void A_story_event_talks_steps_and_ends_into_the_floor()
 	{
 		Floor(2);
 		Assert.True(Shown("Popup_Event_1"));

@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-// The small components (M1-M4), each in the scene that holds it, driven as the player and the engine would.
+// The small components, each in the scene that holds it, driven as the player and the engine would.
 public class ComponentTests : GameTest
 {
 	[Fact]
-	public void M1_Camera_Follow_copies_the_chosen_axes()
+	public void Camera_Follow_copies_the_chosen_axes()
 	{
 		Load("Simple_Ctrl");
 		Input.HoldKey(KeyCode.RightArrow, true);
@@ -18,7 +18,7 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
-	public void M1_Camera_Move_sinks_during_play_and_catches_up_with_its_target()
+	public void Camera_Move_sinks_during_play_and_catches_up_with_its_target()
 	{
 		Saved(3);
 		Load("MainPlay");
@@ -35,7 +35,7 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
-	public void M1_the_lobby_camera_glides_to_its_target_after_3_seconds()
+	public void The_lobby_camera_glides_to_its_target_after_3_seconds()
 	{
 		Saved();
 		Load("Lobby");
@@ -48,7 +48,7 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
-	public void M2_Simple_Ctrl_moves_jumps_only_when_grounded_and_lands_on_layer_8()
+	public void Simple_Ctrl_moves_jumps_only_when_grounded_and_lands_on_layer_8()
 	{
 		Load("Simple_Ctrl");
 		Simple_Ctrl c = Obj("Hero").GetComponent<Simple_Ctrl>();
@@ -70,7 +70,7 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
-	public void M3_SetRenderQueue_puts_the_upgrade_effect_over_the_UI()
+	public void SetRenderQueue_puts_the_upgrade_effect_over_the_UI()
 	{
 		Saved(3);
 		Load("MainPlay");
@@ -81,7 +81,7 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
-	public void M4_effects_reset_and_deactivate_and_the_enemy_sprite_relays()
+	public void Effects_reset_and_deactivate_and_the_enemy_sprite_relays()
 	{
 		Saved(3);
 		Load("MainPlay");
@@ -99,7 +99,7 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
-	public void M4_Ground_Dummy_falls_and_fades_for_the_player_only()
+	public void Ground_Dummy_falls_and_fades_for_the_player_only()
 	{
 		Load("Simple_Ctrl");
 		GameObject g = Obj("Ground");
@@ -117,7 +117,7 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
-	public void M4_Item_Popup_shows_a_bought_item_as_bought()
+	public void Item_Popup_shows_a_bought_item_as_bought()
 	{
 		Saved();
 		PlayerData.Item_Having[3] = 1;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Fighting (C1-C8), then the rules: damage, monster stats, twin and bomb, missiles, buffs, potions.
+// Fighting, then the rules: damage, monster stats, twin and bomb, missiles, buffs, potions.
 public class FightTests : GameTest
 {
 	// A floor in play whose ground spawns nothing more, so each test places its own monsters.
@@ -31,7 +31,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C1_the_swordman_attacks_and_kills()
+	public void The_swordman_attacks_and_kills()
 	{
 		Play();
 		NoCritical();
@@ -88,7 +88,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C2_auto_play_needs_the_item_and_walks_to_a_monster()
+	public void Auto_play_needs_the_item_and_walks_to_a_monster()
 	{
 		Play();
 		Send("PlayManager", "AutoPlay");
@@ -111,7 +111,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C3_the_joystick_and_a_press_on_the_control_zone_move_the_chosen_character()
+	public void The_joystick_and_a_press_on_the_control_zone_move_the_chosen_character()
 	{
 		Play();
 		Vector3 start = Player.me.transform.position;
@@ -180,7 +180,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C4_monsters_attack_on_contact_and_shoot()
+	public void Monsters_attack_on_contact_and_shoot()
 	{
 		Play();
 		Enemy slime = Spawn(0, -1, 0);
@@ -204,7 +204,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C4_skills_touching_monsters_hurt_freeze_and_confuse()
+	public void Skills_touching_monsters_hurt_freeze_and_confuse()
 	{
 		Play();
 		Enemy a = Spawn(0), ice = Spawn(24, -1, 1);
@@ -232,7 +232,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C5_a_missile_hurts_or_meets_the_shield()
+	public void A_missile_hurts_or_meets_the_shield()
 	{
 		Play();
 		GameObject m = Now_Data.me.Misile_A[0];
@@ -257,7 +257,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C6_pickups_add_gold_crystals_potions_and_buffs()
+	public void Pickups_add_gold_crystals_potions_and_buffs()
 	{
 		Play();
 		foreach (string p in new[] { "Coin_0", "Gem_B_0", "Crystal_0", "Potions_0", "Potions_1", "Items_2" }) Obj(p).SetActive(true);
@@ -317,7 +317,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C7_potions_are_capped_at_three_and_heal_both()
+	public void Potions_are_capped_at_three_and_heal_both()
 	{
 		Play();
 		Now_Data.me.Player_hp = 1; Now_Data.me.Wizard_hp = 1;
@@ -337,7 +337,7 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void C8_hurt_shows_on_labels_and_a_death_takes_both()
+	public void Hurt_shows_on_labels_and_a_death_takes_both()
 	{
 		Play();
 		Player.me.Hurt(5);

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A floor (P1-P5), then the rules: spawn patterns, map setting, the floor's opening, MP, clock, pause, result.
+// A floor, then the rules: spawn patterns, map setting, the floor's opening, MP, clock, pause, result.
 public class FloorTests : GameTest
 {
 	static void Floor(int stage)
@@ -21,7 +21,7 @@ public class FloorTests : GameTest
 	static Enemy[] Live() { return Now_Data.me.Slimes.Where(s => s.gameObject.activeSelf && s.ES != EnemyState.Die).ToArray(); }
 
 	[Fact]
-	public void P1_floor_start_countdown_and_spawn()
+	public void Floor_start_countdown_and_spawn()
 	{
 		PlayerData.Item_Having[0] = 1;
 		PlayerData.Save();
@@ -102,7 +102,7 @@ public class FloorTests : GameTest
 	}
 
 	[Fact]
-	public void P2_charging_fills_the_gauge_and_clears_the_floor()
+	public void Charging_fills_the_gauge_and_clears_the_floor()
 	{
 		Play(3);
 		Now_Data.me.Wizard_mp_Cure_Value = 10;
@@ -143,7 +143,7 @@ public class FloorTests : GameTest
 	}
 
 	[Fact]
-	public void P3_the_clock_warns_then_the_time_is_over()
+	public void The_clock_warns_then_the_time_is_over()
 	{
 		Play(3);
 		Run(3);
@@ -161,7 +161,7 @@ public class FloorTests : GameTest
 	}
 
 	[Fact]
-	public void P4_escape_and_the_app_pausing_pause_the_floor()
+	public void Escape_and_the_app_pausing_pause_the_floor()
 	{
 		Play(3);
 		Input.PressKey(KeyCode.Escape);
@@ -185,7 +185,7 @@ public class FloorTests : GameTest
 	}
 
 	[Fact]
-	public void P5_game_over_counts_the_result_and_pays()
+	public void Game_over_counts_the_result_and_pays()
 	{
 		Play(5);
 		Now_Data.me.get_Coin = 200;

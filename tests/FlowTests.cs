@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-// Scene flow and saved progress (F1-F4), then the demo's bounds.
+// Scene flow and saved progress, then the demo's bounds.
 public class FlowTests : GameTest
 {
 	[Fact]
-	public void F1_loading_adds_the_next_scene_and_goes_away()
+	public void Loading_adds_the_next_scene_and_goes_away()
 	{
 		Saved(3);
 		Load("Play_Loading");
@@ -19,7 +19,7 @@ public class FlowTests : GameTest
 	}
 
 	[Fact]
-	public void F1_a_first_play_loads_the_prologue()
+	public void A_first_play_loads_the_prologue()
 	{
 		Load("Play_Loading");
 		Run(0.2f);
@@ -28,7 +28,7 @@ public class FlowTests : GameTest
 	}
 
 	[Fact]
-	public void F2_the_title_demo_scrolls_the_floors_and_nobody_is_hurt()
+	public void The_title_demo_scrolls_the_floors_and_nobody_is_hurt()
 	{
 		Saved();
 		Load("00_Dalnenia_Title");
@@ -54,7 +54,7 @@ public class FlowTests : GameTest
 	[Theory]
 	[InlineData(1, "Lobby")]
 	[InlineData(0, "MainPlay")]
-	public void F2_GoToLobby_goes_to_the_lobby_on_a_saved_game(int firstPlay, string scene)
+	public void GoToLobby_goes_to_the_lobby_on_a_saved_game(int firstPlay, string scene)
 	{
 		if (firstPlay > 0) Saved();
 		Load("Title");
@@ -65,7 +65,7 @@ public class FlowTests : GameTest
 	}
 
 	[Fact]
-	public void F2_GoToP_plays_the_prologue_and_the_ending_runs()
+	public void GoToP_plays_the_prologue_and_the_ending_runs()
 	{
 		Saved();
 		Load("Title");
@@ -92,7 +92,7 @@ public class FlowTests : GameTest
 	}
 
 	[Fact]
-	public void F3_clearing_999F_counts_the_lifetime_and_plays_the_ending()
+	public void Clearing_999F_counts_the_lifetime_and_plays_the_ending()
 	{
 		Saved(999);
 		PlayerData.All_Kill = 500;
@@ -113,7 +113,7 @@ public class FlowTests : GameTest
 	}
 
 	[Fact]
-	public void F4_progress_is_there_in_the_next_run()
+	public void Progress_is_there_in_the_next_run()
 	{
 		Saved();
 		Load("Lobby");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The lobby's jobs (L1-L14), each started as its button or the player would, then the rules they rest on.
+// What the lobby offers, each started as its button or the player would, then the rules they rest on.
 public class LobbyTests : GameTest
 {
 	Lobby_Manager Lobby { get { return Lobby_Manager.me; } }
@@ -16,7 +16,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L1_lobby_opens_with_the_save_and_its_music()
+	public void Lobby_opens_with_the_save_and_its_music()
 	{
 		PlayerData.Now_Gold = 4321; PlayerData.Now_Crystal = 90; PlayerData.Best_Stage = 215; PlayerData.character_Data[0].HP_Lv = 3;
 		Open();
@@ -35,7 +35,7 @@ public class LobbyTests : GameTest
 	[InlineData(6, "", "panel_Review")]
 	[InlineData(12, "", "panel_Facebook")]
 	[InlineData(51, "", "panel_Event_A")]
-	public void L1_a_panel_opens_by_play_count(int plays, string name, string panel)
+	public void A_panel_opens_by_play_count(int plays, string name, string panel)
 	{
 		if (panel == "panel_Facebook" || panel == "panel_Event_A") PlayerData.Review = 1;
 		if (panel == "panel_Event_A") PlayerData.Facebook_Like = 1;
@@ -44,7 +44,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L2_an_upgrade_spends_gold_after_the_popup_settles()
+	public void An_upgrade_spends_gold_after_the_popup_settles()
 	{
 		Open();
 		Send("Lobby_Manager", "Player_Change_A");
@@ -64,7 +64,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L2_too_little_gold_warns_and_max_level_stops()
+	public void Too_little_gold_warns_and_max_level_stops()
 	{
 		Open();
 		PlayerData.Now_Gold = 10;
@@ -115,7 +115,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L3_skill_unlock_and_upgrade()
+	public void Skill_unlock_and_upgrade()
 	{
 		PlayerData.Now_Crystal = 30;
 		Open();
@@ -173,7 +173,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L4_a_slot_is_emptied_and_escape_puts_the_skill_back()
+	public void A_slot_is_emptied_and_escape_puts_the_skill_back()
 	{
 		Open();
 		Send("Lobby_Manager", "Ready_To_Go");
@@ -196,7 +196,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L5_items_are_bought_with_gold_or_crystals()
+	public void Items_are_bought_with_gold_or_crystals()
 	{
 		PlayerData.Now_Crystal = 25;
 		Open();
@@ -224,7 +224,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L6_gold_is_bought_with_crystals()
+	public void Gold_is_bought_with_crystals()
 	{
 		PlayerData.Now_Crystal = 23;
 		Open();
@@ -242,7 +242,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L7_crystals_for_cash_answer_unpaid()
+	public void Crystals_for_cash_answer_unpaid()
 	{
 		Open();
 		Send("Lobby_Manager", "Open_Crystal_Recharge");
@@ -258,7 +258,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L8_info_and_reset()
+	public void Info_and_reset()
 	{
 		PlayerData.All_Kill = 77;
 		Open();
@@ -278,7 +278,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L9_options_and_exit()
+	public void Options_and_exit()
 	{
 		Open();
 		Send("Lobby_Manager", "Option_Open");
@@ -306,7 +306,7 @@ public class LobbyTests : GameTest
 	[InlineData(11, "popup_RealBuy", false)]
 	[InlineData(12, "panel_InApp_Fin", false)]
 	[InlineData(13, "popup_NO_Gold", false)]
-	public void L10_escape_closes_what_UI_Number_names(int number, string panel, bool shownAfter)
+	public void Escape_closes_what_UI_Number_names(int number, string panel, bool shownAfter)
 	{
 		Open();
 		if (number != 0) Obj(panel).SetActive(true);
@@ -317,7 +317,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L10_escape_with_a_popup_open_closes_it()
+	public void Escape_with_a_popup_open_closes_it()
 	{
 		Open();
 		Send("Lobby_Manager", "Skill_Popup_Open", "0");
@@ -340,7 +340,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L11_rewards_and_tips()
+	public void Rewards_and_tips()
 	{
 		Open(1, "Paid");
 		Send("Lobby_Manager", "Tip_A_Open");
@@ -381,7 +381,7 @@ public class LobbyTests : GameTest
 	[InlineData("GotoPlay", 40, 1, true)]
 	[InlineData("GotoPlay_Recent_100F", 140, 101, false)]
 	[InlineData("GotoPlay_RecentF", 140, 140, false)]
-	public void L12_a_run_starts_at_its_floor(string button, int best, int floor, bool bonus)
+	public void A_run_starts_at_its_floor(string button, int best, int floor, bool bonus)
 	{
 		PlayerData.Best_Stage = best;
 		Open();
@@ -395,7 +395,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L13_rank_achievements_share_and_community()
+	public void Rank_achievements_share_and_community()
 	{
 		Open();
 		Send("Lobby_Manager", "Rank_Open");
@@ -410,7 +410,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void L14_lobby_pickups_go_to_the_lobby()
+	public void Lobby_pickups_go_to_the_lobby()
 	{
 		Open();
 		Send("Coin_0", "OnTriggerEnter2D", "Player");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The wizard's skills from the skill buttons (W1, W2), then the gating and the rules they rest on.
+// The wizard's skills from the skill buttons, then the gating and the rules they rest on.
 public class SkillTests : GameTest
 {
 	static Skill_Button_Play Slot { get { return Player_Magician.me.skill_Buttons[0]; } }
@@ -31,7 +31,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void W1_a_slot_shows_its_skill_and_gates_on_cooldown_and_mana()
+	public void A_slot_shows_its_skill_and_gates_on_cooldown_and_mana()
 	{
 		Saved(3);
 		Load("MainPlay");
@@ -76,7 +76,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void W2_FireBall_flies_to_a_monster_and_explodes()
+	public void FireBall_flies_to_a_monster_and_explodes()
 	{
 		Enemy e = Ready(0);
 		Send("Skill_Button_Play_0", "OnClick");
@@ -92,7 +92,7 @@ public class SkillTests : GameTest
 	[Theory]
 	[InlineData(1, 0, 1f)]
 	[InlineData(1, 16, 2f)]
-	public void W2_FireWall_burns_what_stands_in_it(int skill, int slime, float times)
+	public void FireWall_burns_what_stands_in_it(int skill, int slime, float times)
 	{
 		Enemy e = Ready(skill, slime);
 		Send("Skill_Button_Play_0", "OnClick");
@@ -104,7 +104,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void W2_Meteoswarm_hits_every_monster()
+	public void Meteoswarm_hits_every_monster()
 	{
 		Enemy e = Ready(2);
 		Send("Skill_Button_Play_0", "OnClick");
@@ -117,7 +117,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void W2_FrostNova_pushes_and_hurts_on_contact()
+	public void FrostNova_pushes_and_hurts_on_contact()
 	{
 		Enemy e = Ready(3);
 		Send("Skill_Button_Play_0", "OnClick");
@@ -135,7 +135,7 @@ public class SkillTests : GameTest
 	[InlineData(4, 8, 2f, true)]
 	[InlineData(4, 24, 1f, false)]
 	[InlineData(5, 0, 1f, true)]
-	public void W2_IceField_and_Blizzard_hurt_and_freeze_all(int skill, int slime, float times, bool frozen)
+	public void IceField_and_Blizzard_hurt_and_freeze_all(int skill, int slime, float times, bool frozen)
 	{
 		Enemy e = Ready(skill, slime);
 		Send("Skill_Button_Play_0", "OnClick");
@@ -147,7 +147,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void W2_Blink_moves_the_wizard_across()
+	public void Blink_moves_the_wizard_across()
 	{
 		Ready(6);
 		Player_Magician.me.transform.position = new Vector3(-2, -1, 0);
@@ -161,7 +161,7 @@ public class SkillTests : GameTest
 	[InlineData(7, 0)]
 	[InlineData(10, 1)]
 	[InlineData(11, 2)]
-	public void W2_Haste_Bless_and_Protection_are_buffs_that_end(int skill, int buff)
+	public void Haste_Bless_and_Protection_are_buffs_that_end(int skill, int buff)
 	{
 		Ready(skill);
 		Send("Skill_Button_Play_0", "OnClick");
@@ -175,7 +175,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void W2_Confusion_turns_monsters_on_each_other()
+	public void Confusion_turns_monsters_on_each_other()
 	{
 		Enemy e = Ready(8);
 		Assert.True(e.targetToWizard);
@@ -186,7 +186,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void W2_Heal_heals_both()
+	public void Heal_heals_both()
 	{
 		Ready(9);
 		Now_Data.me.Player_hp = 1; Now_Data.me.Wizard_hp = 1;
