@@ -230,23 +230,23 @@ public class Now_Data : MonoBehaviour {
     }
 	
 // 오브젝트 생성. 
-public static 	void	Make_OBJ(GameObject[] A, ref	int	B, Vector3 C)
+public static 	void	Make_OBJ(GameObject[] Pool, ref	int	Number, Vector3 Position)
 	{
-		if( B >= A.Length)  { B = 0; }
-		A[B].SetActive(false);
-		A[B].transform.position = C;
-		A[B].SetActive(true);
-		B = B +1;
-		if( B >= A.Length)  { B = 0; }
+		if( Number >= Pool.Length)  { Number = 0; }
+		Pool[Number].SetActive(false);
+		Pool[Number].transform.position = Position;
+		Pool[Number].SetActive(true);
+		Number = Number +1;
+		if( Number >= Pool.Length)  { Number = 0; }
 	}	
 	
 	// 오브젝트 생성. 
-public static 	void	Make_OBJ(Enemy[] A, ref	int	B, Vector3 C)
+public static 	void	Make_OBJ(Enemy[] Pool, ref	int	Number, Vector3 Position)
 	{
-		A[B].gameObject.SetActive(false);
-		A[B].gameObject.transform.position = C;
-		A[B].gameObject.SetActive(true);
-        B = B + 1;
-		if( B >= A.Length)  { B = 0; }
+		Pool[Number].gameObject.SetActive(false);
+		Pool[Number].gameObject.transform.position = Position;
+		Pool[Number].gameObject.SetActive(true);
+        Number = Number + 1;
+		if( Number >= Pool.Length)  { Number = 0; }
 	}
 }
