@@ -264,7 +264,7 @@ public class Player_Magician : MonoBehaviour {
 			FindTargetBossSlime();
 		}
 		if (Target_Slime == null) {
-			FindTargetCrazySowrdman();
+			FindTargetCrazySwordman();
 		}
 
 		if (Target_Slime != null) {
@@ -328,7 +328,7 @@ public class Player_Magician : MonoBehaviour {
 		}
 	}
 
-	public void FindTargetCrazySowrdman(){
+	public void FindTargetCrazySwordman(){
 		for (int i = 0; i < Now_Data.me.Crazy_Players.Length; i ++) {
 			if(Now_Data.me.Crazy_Players[i].gameObject.active && Now_Data.me.Crazy_Players[i].ES != EnemyState.Die){
 				Target_Slime = Now_Data.me.Crazy_Players[i].transform;

@@ -301,22 +301,22 @@ public class Player : MonoBehaviour
         //타겟이 아직 날라가지 않은 있을때 공격가능.
         if (target_Slime != null && target_Slime.active)
         {
-            Enemy Targen_ES = target_Slime.GetComponent<Enemy>();
-            if (Targen_ES != null)
+            Enemy Target_ES = target_Slime.GetComponent<Enemy>();
+            if (Target_ES != null)
             {
-                if (Targen_ES.ES != EnemyState.Die)
+                if (Target_ES.ES != EnemyState.Die)
                 {
-                    if (Targen_ES.hardSkin)
+                    if (Target_ES.hardSkin)
                     {
-                        Targen_ES.Immune_Effect.SetActive(false);
-                        Targen_ES.Immune_Effect.SetActive(true);
+                        Target_ES.Immune_Effect.SetActive(false);
+                        Target_ES.Immune_Effect.SetActive(true);
                         attack_Per *= 0.2f;
                     }
-                    if (Targen_ES.fire)
+                    if (Target_ES.fire)
                     {
                         if (!Now_Data.me.Invinsible)
                         {
-                            Hurt(Targen_ES.DMG * 0.5f);
+                            Hurt(Target_ES.DMG * 0.5f);
                         }
                         else
                         {
@@ -325,17 +325,17 @@ public class Player : MonoBehaviour
                     }
                     if (UnityEngine.Random.Range(0.0f, 100.0f) <= Now_Data.me.Player_Critic_Per + Now_Data.me.Skill_Value_B[10])
                     {
-                        Targen_ES.Critical_Effect.SetActive(false);
-                        Targen_ES.Critical_Effect.SetActive(true);
+                        Target_ES.Critical_Effect.SetActive(false);
+                        Target_ES.Critical_Effect.SetActive(true);
                         attack_Per += 0.5f;
                     }
                     if (Now_Data.me.Attack_Double)
                     {
-                        Targen_ES.StartCoroutine("Hurt", Now_Data.me.Player_attack_DMG * attack_Per * 2.0f);
+                        Target_ES.StartCoroutine("Hurt", Now_Data.me.Player_attack_DMG * attack_Per * 2.0f);
                     }
                     else
                     {
-                        Targen_ES.StartCoroutine("Hurt", Now_Data.me.Player_attack_DMG * attack_Per);
+                        Target_ES.StartCoroutine("Hurt", Now_Data.me.Player_attack_DMG * attack_Per);
                     }
                 }
                 else

@@ -32,7 +32,7 @@ public class Joystick : MonoBehaviour {
 	private float Look_y;
 
 	public GameObject stick;
-	Vector3 Defalut_Joystic_Position=new Vector3(0,0,-20);
+	Vector3 Default_Joystick_Position=new Vector3(0,0,-20);
 
 	RaycastHit hit;
 
@@ -378,8 +378,8 @@ public class Joystick : MonoBehaviour {
 					
 					stick.transform.localPosition = new Vector3(Mathf.Clamp(stick.transform.localPosition.x,-50,50)
 					                                            ,Mathf.Clamp(stick.transform.localPosition.y,-50,50),-20);
-					    Drag_X = -(Defalut_Joystic_Position-stick.transform.localPosition).normalized.x;
-						Drag_Y= -(Defalut_Joystic_Position-stick.transform.localPosition).normalized.y;
+					    Drag_X = -(Default_Joystick_Position-stick.transform.localPosition).normalized.x;
+						Drag_Y= -(Default_Joystick_Position-stick.transform.localPosition).normalized.y;
 
 
 					if (Drag_Y>0)
@@ -430,7 +430,7 @@ public class Joystick : MonoBehaviour {
 		All_Stop ();
 		if (stick != null) {
 		
-			stick.transform.localPosition = Defalut_Joystic_Position; 
+			stick.transform.localPosition = Default_Joystick_Position; 
 		}
 		Drag_X = 0;
 		Drag_Y = 0;
