@@ -590,12 +590,8 @@ public static class GameData
     //변신 숫자 = 메테오인덱스 34 - 38
     public static int Change_SlimeNumber(int Stage_Number)
     {
-        int Change_Number;
-
         //하이드슬라임 
-        Change_Number = UnityEngine.Random.Range(34, 38);
-
-        return Change_Number;
+        return UnityEngine.Random.Range(34, 38);
     }
     #endregion
 
