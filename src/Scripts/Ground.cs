@@ -23,7 +23,7 @@ public class Ground : MonoBehaviour
 
 	public bool NowWorking;
 	public bool CrazyWorking;
-	private int R;
+	private int Pattern_Turn;
 
 	public GameObject LastStone;
 
@@ -101,14 +101,14 @@ public class Ground : MonoBehaviour
 				{
 					if (Now_Data.me.Monster_Lv < 1)
 					{
-						if (R == 0)
+						if (Pattern_Turn == 0)
 						{
-							R = 1;
+							Pattern_Turn = 1;
 							StartCoroutine("Making_Slime_B");
 						}
 						else
 						{
-							R = 0;
+							Pattern_Turn = 0;
 							StartCoroutine("Making_Slime_A");
 						}
 					}

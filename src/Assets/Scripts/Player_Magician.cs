@@ -187,9 +187,9 @@ public class Player_Magician : MonoBehaviour {
 	public void ManaPotion_Get(){		
 		SoundManager.me.Make_Ball ();
 
-		Vector3 V3 = MainCamera.WorldToScreenPoint(transform.position);
-		V3 = new Vector3 (V3.x, V3.y, -1);
-		Now_Data.me.mp_Particle [Now_Data.mp_Particle_Number].transform.position = UI_Camera.ScreenToWorldPoint (V3);
+		Vector3 newPos = MainCamera.WorldToScreenPoint(transform.position);
+		newPos = new Vector3 (newPos.x, newPos.y, -1);
+		Now_Data.me.mp_Particle [Now_Data.mp_Particle_Number].transform.position = UI_Camera.ScreenToWorldPoint (newPos);
 
 		Now_Data.me.mp_Particle [Now_Data.mp_Particle_Number].SetActive (true);
 		iTween.MoveTo(Now_Data.me.mp_Particle [Now_Data.mp_Particle_Number], iTween.Hash("x",mp_Target.position.x,"y",mp_Target.position.y,"z",-1f,"time",1 + Random.Range(0f,0.7f),"easetype","easeInOutBack","oncomplete","Exit"));

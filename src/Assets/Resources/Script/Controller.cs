@@ -37,11 +37,11 @@ public class Controller : MonoBehaviour
 					{
 						SoundManager.me.Make_Ball();
 					
-						Vector3 Dis;
-						Dis = Player_Magician.me.MainCamera.WorldToScreenPoint (Player_Magician.me.Skill_Position.position);
-						Dis = new Vector3(Dis.x, Dis.y, -1);
+						Vector3 newPos;
+						newPos = Player_Magician.me.MainCamera.WorldToScreenPoint (Player_Magician.me.Skill_Position.position);
+						newPos = new Vector3(newPos.x, newPos.y, -1);
 				
-						Now_Data.me.mp_Particle[Now_Data.mp_Particle_Number].transform.position = Player_Magician.me.UI_Camera.ScreenToWorldPoint(Dis);
+						Now_Data.me.mp_Particle[Now_Data.mp_Particle_Number].transform.position = Player_Magician.me.UI_Camera.ScreenToWorldPoint(newPos);
 						
 						Now_Data.me.mp_Particle[Now_Data.mp_Particle_Number].SetActive(true);				
 						iTween.MoveTo(Now_Data.me.mp_Particle[Now_Data.mp_Particle_Number],iTween.Hash(
